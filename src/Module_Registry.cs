@@ -1,0 +1,94 @@
+using System;
+using Microsoft.Win32;
+using System.Reflection;
+
+public static class StringExtension
+{
+    public static string[] strSplit(this string toSplit, string splitOn)
+
+    {
+        return toSplit.Split(new[] { splitOn }, StringSplitOptions.None);
+
+    }
+}
+
+static class Module_Registry
+{
+    public static void ClassesReadRegKey()
+    {
+        try
+        {
+            RegistryKey key = Registry.ClassesRoot.CreateSubKey("플레이스 정보수집기");
+
+            key.SetValue("URL Protocol", "");// 브라우저 프로토콜이 실행됨을 나타내는 문자열             
+
+            RegistryKey setico1 = Registry.ClassesRoot.CreateSubKey("플레이스 정보수집기" + "\\shell");
+            RegistryKey setico = Registry.ClassesRoot.CreateSubKey("플레이스 정보수집기" + "\\shell\\open");
+            RegistryKey setico111 = Registry.ClassesRoot.CreateSubKey("플레이스 정보수집기" + "\\shell\\open\\command");
+
+            string strOpenExePath = Assembly.GetExecutingAssembly().Location;
+
+            setico111.SetValue("", "\"" + strOpenExePath + "\" \"%1\"");
+
+            Microsoft.Win32.Registry.ClassesRoot.Close();
+        }
+        catch (Exception exc)
+        {
+        }
+    }
+
+    public static object ReadRegKey(string KeyString, string KeyName, object DefaultValue)
+    {
+        object obj = null;
+        try
+        {
+
+            obj = Registry.CurrentUser.CreateSubKey(KeyString).GetValue(KeyName);
+            if (obj == null)
+            {
+                Registry.CurrentUser.CreateSubKey(KeyString).SetValue(KeyName, DefaultValue);
+                obj = DefaultValue;
+            }
+
+            Registry.CurrentUser.Close();
+        }
+        catch (Exception e)
+        {
+            System.Windows.MessageBox.Show(e.ToString());
+            return DefaultValue;
+
+        }
+        return obj;
+    }
+
+    public static bool WriteRegKey(string KeyString, string KeyName, object KeyValue)
+    {
+        try
+        {
+
+            Registry.CurrentUser.CreateSubKey(KeyString).SetValue(KeyName, KeyValue);
+            Registry.CurrentUser.Close();
+
+            return true;
+        }
+        catch
+        {
+            return false;
+        }
+    }
+    public static bool DeleteRegKey(string KeyString, string KeyName)
+    {
+        try
+        {
+
+            Registry.CurrentUser.OpenSubKey(KeyString, true).DeleteValue(KeyName);
+            Registry.CurrentUser.Close();
+
+            return true;
+        }
+        catch
+        {
+            return false;
+        }
+    }
+}
