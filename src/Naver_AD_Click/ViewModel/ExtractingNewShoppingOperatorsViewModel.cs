@@ -87,6 +87,30 @@ namespace Naver_AD_Click.ViewModel
         public string RegWidth { get { return _RegWidth; } set { _RegWidth = value; OnPropertyChanged("RegWidth"); } }
 
         /// <summary>
+        /// Starts with the values ResetCommand restores. Both dates are written to their fields, so
+        /// DateSelected shows no message at start.
+        /// </summary>
+        public ExtractingNewShoppingOperatorsViewModel(MainWindowViewModel mainWindowModel)
+        {
+            stores = new ObservableCollection<Shopinginfo>();
+            KeyWordList = new ObservableCollection<SearchKeyWord>();
+            ShopingList = new ObservableCollection<Shopinginfo>();
+            PageList = new ObservableCollection<Page>();
+            SeriesCollection = new SeriesCollection();
+            SeriesCollection2 = new SeriesCollection();
+            _mainWindowModel = mainWindowModel;
+
+            SearchStateText = "※추출전";
+            LabelTotalArea = string.Empty;
+            SearchCount = "0";
+            TotalSearchCount = "0";
+            StateColor = "#353642";
+            DelayTime = "3";
+            ChartColumnWidth = "0";
+            _SDate = _EDate = DateTime.Now.AddDays(-2).ToString("yyyy-MM-dd");
+        }
+
+        /// <summary>
         /// Splits 53% of the main window's current width among the six grid columns at 11, 22, 15,
         /// 15, 20 and 14 percent, which sum to 97%. For a 1000-pixel window the base is 530, giving
         /// a NameWidth of 58.3 and an AddressWidth of 116.6. Each width is stored as a string.

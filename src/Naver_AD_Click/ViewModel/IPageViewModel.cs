@@ -1,0 +1,7 @@
+namespace Naver_AD_Click.ViewModel
+{
+    public interface IPageViewModel
+    {
+        string Name { get; }
+    }
+}
