@@ -147,7 +147,7 @@ namespace Naver_AD_Click.ViewModel
         /// <summary>
         /// A running count of the rows placed into pages. The value _cnt / 50 is the zero-based
         /// page index. For example, rows 0 to 49 land on page "1", and the row counted as 50 opens
-        /// page "2".
+        /// page "2". ResetCommand and a confirmed restart set it back to 0.
         /// </summary>
         int _cnt = 0;
 
@@ -475,6 +475,8 @@ namespace Naver_AD_Click.ViewModel
                     PageList = new ObservableCollection<Page>();
                     AllExtractinfo = new List<ObservableCollection<Model.Shopinginfo>>();
                     ShopingList = new ObservableCollection<Shopinginfo>();
+                    TempStore.Clear();
+                    _cnt = 0;
 
                     ChartCheckd = false;
                     ChartColumnWidth = "0";
@@ -550,8 +552,9 @@ namespace Naver_AD_Click.ViewModel
             }
 
             // When earlier results exist, the user is asked on the UI thread whether to discard
-            // them. A yes clears the rows, the page counters and the pager and aborts any running
-            // worker. Both answers start a new GetNewDataFunc thread.
+            // them. A no starts nothing. A yes clears the rows, the page counters, the pager, the
+            // earlier pages, TempStore and _cnt and aborts any running worker; the checks below
+            // then start the one GetNewDataFunc thread.
             if (stores.Count > 0)
             {
                 Module_Main._MainWindow.Dispatcher.Invoke(new Action(() =>
@@ -564,30 +567,19 @@ namespace Naver_AD_Click.ViewModel
                         LastKeyword = 0;
                         LastPage = 0;
                         PageList.Clear();
+                        AllExtractinfo = new List<ObservableCollection<Model.Shopinginfo>>();
+                        TempStore.Clear();
+                        _cnt = 0;
                         if (Module_Main.thr_Work != null && Module_Main.thr_Work.IsAlive)
                         {
                             Module_Main.thr_Work.Abort();
                         }
-
-                        Module_Main.thr_Work = new Thread(() =>
-                        {
-                            GetNewDataFunc();
-                        });
-
-                        Module_Main.thr_Work.IsBackground = true;
-                        Module_Main.thr_Work.Start();
-                    }
-                    else
-                    {
-                        Module_Main.thr_Work = new Thread(() =>
-                        {
-                            GetNewDataFunc();
-                        });
-
-                        Module_Main.thr_Work.IsBackground = true;
-                        Module_Main.thr_Work.Start();
                     }
                 }));
+                if (Module_Main.IsYesNo == false)
+                {
+                    return;
+                }
             }
 
             if (string.IsNullOrEmpty(Module_Main.Hello_Id.Trim()))
@@ -694,8 +686,9 @@ namespace Naver_AD_Click.ViewModel
         /// </summary>
         public void GetNewDataFunc()
         {
-            // Creates page "1" and its AllExtractinfo entry only on the first run. The check for
-            // an existing "1" button keeps a second one from being added.
+            // Creates page "1" and its AllExtractinfo entry only on a first run, after a start,
+            // reset or confirmed restart. The check for an existing "1" button keeps a second one
+            // from being added.
             if (_cnt == 0)
             {
                 Module_Main._MainWindow.Dispatcher.Invoke(new Action(() =>
@@ -1213,8 +1206,8 @@ namespace Naver_AD_Click.ViewModel
                 return;
             }
 
-            // TempStore is static and gathers rows from every run in the process. Nothing in this
-            // class clears it, so each save holds all rows so far.
+            // TempStore is static and gathers rows from every run since the last reset or
+            // confirmed restart, so each save holds all rows since then.
             if (TempStore.Count < 1)
             {
                 Module_Main.ShowMessageBox(null, "저장할 항목이 없습니다.");

@@ -110,8 +110,8 @@ namespace Naver_AD_Click.ViewModel
 
         /// <summary>
         /// Number of rows filed into AllExtractinfo; it decides both the target page (_cnt / 50)
-        /// and when a new page is needed. It is only ever incremented, so it keeps counting across
-        /// runs of GetDataFunc, and its value 0 marks the very first run.
+        /// and when a new page is needed. It keeps counting across runs of GetDataFunc until
+        /// ResetCommand or a confirmed restart sets it back to 0, which marks a first run.
         /// </summary>
         private int _cnt = 0;
 
@@ -701,8 +701,8 @@ namespace Naver_AD_Click.ViewModel
 
         /// <summary>
         /// Checks run in this order: nothing to reset, then a running worker, then a yes/no
-        /// confirmation. Only after a yes are the counters, lists, pager and chart cleared;
-        /// TempStore, _cnt and the thread fields are left as they are.
+        /// confirmation. Only after a yes are the counters, lists, pager, chart, TempStore and _cnt
+        /// cleared; the thread fields are left as they are.
         /// </summary>
         public void ResetCommand()
         {
@@ -742,6 +742,8 @@ namespace Naver_AD_Click.ViewModel
                 PageList = new ObservableCollection<Page>();
                 AllExtractinfo = new List<ObservableCollection<Shopinginfo>>();
                 ShopingList = new ObservableCollection<Shopinginfo>();
+                TempStore.Clear();
+                _cnt = 0;
 
                 // Unticking the toggle and setting the column width to 0 leaves the chart area in
                 // the same closed state ChartOpenClose produces.
@@ -836,11 +838,11 @@ namespace Naver_AD_Click.ViewModel
                     }
                     int sum = 0;
                     int cnt = 0;
-                    // Categories are visited in ascending count order. The five with the lowest
+                    // Categories are visited in descending count order. The five with the highest
                     // counts get their own rows and all the others are added into sum. Example:
-                    // counts 1, 2, 3, 4, 5, 10 and 20 give five rows for 1 to 5 and a 기타 row of
-                    // 30.
-                    foreach (var item in Count_By_Category.OrderBy(key => key.Value))
+                    // counts 1, 2, 3, 4, 5, 10 and 20 give five rows for 20, 10, 5, 4 and 3 and a
+                    // 기타 row of 3.
+                    foreach (var item in Count_By_Category.OrderByDescending(key => key.Value))
                     {
                         if (cnt < 5)
                         {
@@ -1071,10 +1073,9 @@ namespace Naver_AD_Click.ViewModel
         {
             if (Module_Main.IsWorking(1)) return;
             // When the current page already has rows, the user is asked whether to discard them.
-            // On yes, the page, LastKeyword, LastPage and the pager are cleared and any running
-            // worker is aborted. Either way, a worker running GetDataFunc is started here, and
-            // execution then continues into the checks below, which start a further worker and
-            // store it in thr_Work.
+            // On no, nothing starts. On yes, the page, LastKeyword, LastPage, the pager, the earlier
+            // pages, TempStore and _cnt are cleared and any running worker is aborted; the checks
+            // below then start the one worker.
             if (stores.Count > 0)
             {
                 Module_Main._MainWindow.Dispatcher.Invoke(new Action(() =>
@@ -1088,33 +1089,17 @@ namespace Naver_AD_Click.ViewModel
                         LastKeyword = 0;
                         LastPage = 0;
                         PageList.Clear();
+                        AllExtractinfo = new List<ObservableCollection<Shopinginfo>>();
+                        TempStore.Clear();
+                        _cnt = 0;
 
                         if (Module_Main.thr_Work != null && Module_Main.thr_Work.IsAlive)
                         {
                             Module_Main.thr_Work.Abort();
                         }
-
-                        Module_Main.thr_Work = new Thread(new ThreadStart(() =>
-                        {
-
-                            GetDataFunc();
-
-                        }));
-                        Module_Main.thr_Work.IsBackground = true;
-                        Module_Main.thr_Work.Start();
-                    }
-                    else
-                    {
-                        Module_Main.thr_Work = new Thread(new ThreadStart(() =>
-                        {
-
-                            GetDataFunc();
-
-                        }));
-                        Module_Main.thr_Work.IsBackground = true;
-                        Module_Main.thr_Work.Start();
                     }
                 }));
+                if (Module_Main.IsYesNo == false) return;
             }
 
             if (string.IsNullOrEmpty(Module_Main.Hello_Id.Trim()))
@@ -1223,8 +1208,8 @@ namespace Naver_AD_Click.ViewModel
         public void GetDataFunc()
         {
             #region 첫 작업시
-            // On the very first run (_cnt still 0), the page-1 button and its empty page
-            // collection are created, unless a button "1" already exists. The button goes before
+            // On a first run (_cnt 0 after a start, reset or confirmed restart), the page-1 button
+            // and its empty page collection are created, unless a button "1" already exists. The button goes before
             // the two right arrows.
             if (_cnt == 0)
             {
@@ -1394,7 +1379,7 @@ namespace Naver_AD_Click.ViewModel
                                     AutoScrool = browseItem;
 
                                     // count is local to this call, so SearchCount restarts at 1 on
-                                    // each run while _cnt keeps growing.
+                                    // each run while _cnt keeps growing until a reset.
                                     count++;
                                     SearchCount = (count).ToString();
                                     TotalSearchCount = string.Format("{0:#,0}", int.Parse(SearchCount));
@@ -1572,8 +1557,8 @@ namespace Naver_AD_Click.ViewModel
         }
 
         /// <summary>
-        /// Exports every row in TempStore, which holds all rows fetched since the class was first
-        /// used, not just the current page or run. It first builds a JSON array string and passes
+        /// Exports every row in TempStore, which holds all rows fetched since the last reset or
+        /// confirmed restart, not just the current page or run. It first builds a JSON array string and passes
         /// it to PayWeb.Send with Memcode, then writes the same rows to a desktop CSV named with
         /// the current time and the row count. Any exception is written to the console, and the
         /// remaining steps are skipped.
@@ -1631,8 +1616,8 @@ namespace Naver_AD_Click.ViewModel
 
         }
         /// <summary>
-        /// Static, so every instance shares one list. GetDataFunc appends each row, and nothing in
-        /// this class clears it, so exports grow across runs and resets.
+        /// Static, so every instance shares one list. GetDataFunc appends each row, and ResetCommand
+        /// and a confirmed restart clear it, so exports grow across runs until then.
         /// </summary>
         public static List<Shopinginfo> TempStore { get; set; } = new List<Shopinginfo>();
 
