@@ -7,6 +7,7 @@
  */
 using System;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Threading;
 using System.Windows;
 using System.Windows.Input;
@@ -176,11 +177,11 @@ namespace Naver_AD_Click.ViewModel
             }
         }
 
+        //제목에 검색어가 들어간 공지사항만 보인다 (검색어가 비면 전부)
         public void SearchNotice()
         {
-             
-
-
+            var allNotices = ApiHelper.GetBoardItemDataList().resultData as ObservableCollection<BoardItemData>;
+            NoticeList = new ObservableCollection<BoardItemData>(allNotices.Where(notice => notice.Title.Contains(searchNoticeText)));
         }
 
         //init
