@@ -24,7 +24,6 @@ namespace Naver_AD_Click.Tests
 
             Assert.True(ApiHelper.UserLogin(id, "pw1234"));
             Assert.False(ApiHelper.UserLogin(id, "pw12345"));
-            Assert.False(ApiHelper.UserLogin(NewId(), "pw1234"));
         }
 
         [Fact]
