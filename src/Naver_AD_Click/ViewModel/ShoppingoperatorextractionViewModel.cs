@@ -1209,8 +1209,8 @@ namespace Naver_AD_Click.ViewModel
         {
             #region 첫 작업시
             // On a first run (_cnt 0 after a start, reset or confirmed restart), the page-1 button
-            // and its empty page collection are created, unless a button "1" already exists. The button goes before
-            // the two right arrows.
+            // and its empty page collection are created, unless a button "1" already exists. The
+            // button goes before the two right arrows.
             if (_cnt == 0)
             {
                 Module_Main._MainWindow.Dispatcher.Invoke(new System.Action(() =>
@@ -1558,9 +1558,9 @@ namespace Naver_AD_Click.ViewModel
 
         /// <summary>
         /// Exports every row in TempStore, which holds all rows fetched since the last reset or
-        /// confirmed restart, not just the current page or run. It first builds a JSON array string and passes
-        /// it to PayWeb.Send with Memcode, then writes the same rows to a desktop CSV named with
-        /// the current time and the row count. Any exception is written to the console, and the
+        /// confirmed restart, not just the current page or run. It first builds a JSON array
+        /// string and passes it to PayWeb.Send with Memcode, then writes the same rows to a
+        /// desktop CSV named with the current time and the row count. Any exception is written to the console, and the
         /// remaining steps are skipped.
         /// </summary>
         public void ExcelCommand()
