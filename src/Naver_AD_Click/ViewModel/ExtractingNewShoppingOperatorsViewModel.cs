@@ -105,6 +105,7 @@ namespace Naver_AD_Click.ViewModel
             SearchCount = "0";
             TotalSearchCount = "0";
             StateColor = "#353642";
+            KeyWordStateColor = "#FF8C90A6";
             DelayTime = "3";
             ChartColumnWidth = "0";
             _SDate = _EDate = DateTime.Now.AddDays(-2).ToString("yyyy-MM-dd");
@@ -823,7 +824,7 @@ namespace Naver_AD_Click.ViewModel
                                             // Clears the highlight on the previous last number
                                             // button before the new, highlighted button is
                                             // inserted after it.
-                                            PageList[PageList.Count - 3].BackColor = "TranParent";
+                                            PageList[PageList.Count - 3].BackColor = "Transparent";
                                             PageList.Insert(PageList.Count - 2, cPage);
                                             // The grid jumps to the newest page so that incoming
                                             // rows stay visible.
@@ -832,7 +833,7 @@ namespace Naver_AD_Click.ViewModel
                                         }
                                         else
                                         {
-                                            PageList[PageList.Count - 3].BackColor = "TranParent";
+                                            PageList[PageList.Count - 3].BackColor = "Transparent";
                                             PageList.RemoveAt(2);
                                             PageList.Insert(PageList.Count - 2, cPage);
 
@@ -1382,7 +1383,7 @@ namespace Naver_AD_Click.ViewModel
                                 break;
                             }
                             else
-                                pd.BackColor = "Trasparent";
+                                pd.BackColor = "Transparent";
                         }
 
                         pd.IDX = i.ToString();
@@ -1463,7 +1464,7 @@ namespace Naver_AD_Click.ViewModel
                         else
                         {
                             if (i >= 1)
-                                pd.BackColor = "Trasparent";
+                                pd.BackColor = "Transparent";
                             else
                                 continue;
                         }

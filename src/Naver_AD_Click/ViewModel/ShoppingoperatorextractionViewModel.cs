@@ -921,15 +921,14 @@ namespace Naver_AD_Click.ViewModel
 
                     foreach (string Cate in Categorys)
                     {
-                        // Rows named "--" are left out of every count. The "--" category itself
-                        // therefore always counts 0 and, sorted ascending, takes one of the first
-                        // rows.
+                        // Rows named "--" are left out of every count, so the "--" category itself
+                        // always counts 0.
                         int Count = list.Where(C => Cate == C.CName.Split('동')[0].Trim() && C.CName != "--").Count();
                         Count_By_Category.Add(Cate, Count);
                     }
 
                     int cnt = 0;
-                    foreach (var item in Count_By_Category.OrderBy(key => key.Value))
+                    foreach (var item in Count_By_Category.OrderByDescending(key => key.Value))
                     {
                         if (cnt < 5)
                         {
@@ -1354,13 +1353,13 @@ namespace Naver_AD_Click.ViewModel
                                             LastPage = (_cnt / 50 + 1);
                                             if ((int.Parse(page.IDX)) <= 5)
                                             {
-                                                PageList[PageList.Count - 3].BackColor = "TranParent";
+                                                PageList[PageList.Count - 3].BackColor = "Transparent";
                                                 PageList.Insert(PageList.Count - 2, page);
                                                 stores = AllExtractinfo[AllExtractinfo.Count - 1];
                                             }
                                             else
                                             {
-                                                PageList[PageList.Count - 3].BackColor = "TranParent";
+                                                PageList[PageList.Count - 3].BackColor = "Transparent";
                                                 PageList.RemoveAt(2);
                                                 PageList.Insert(PageList.Count - 2, page);
                                                 stores = AllExtractinfo[AllExtractinfo.Count - 1];
@@ -1725,7 +1724,7 @@ namespace Naver_AD_Click.ViewModel
                             {
                                 break;
                             }
-                            A.BackColor = "Trasparent";
+                            A.BackColor = "Transparent";
                         }
                         A.IDX = i.ToString();
                         PageList.Add(A);
@@ -1805,7 +1804,7 @@ namespace Naver_AD_Click.ViewModel
                             {
                                 continue;
                             }
-                            A.BackColor = "Trasparent";
+                            A.BackColor = "Transparent";
                         }
                         A.IDX = i.ToString();
                         PageList.Add(A);
