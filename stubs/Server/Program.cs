@@ -2,8 +2,9 @@
  * Stand-in for the two services the program talks to, which can't be had here: the member
  * service (/api/...) and the business-data service (/lib/control.siso).
  *
- * Rebuilt: login and member lookup, joining with id/e-mail checks, notices, bank-transfer
- * requests, the rows PayWeb sends, and the paged search over made-up shop operators.
+ * Rebuilt: login and member lookup, joining with id/e-mail checks, finding an id by name and
+ * e-mail, notices, bank-transfer requests, the rows PayWeb sends, and the paged search over
+ * made-up shop operators.
  * Not rebuilt: payment is a billing service, so no member ever has a paid period (/api/pay
  * always answers unpaid and a bank-transfer request is only recorded); SMS is a device this
  * program can't reach, so the phone code is written to the console instead of being sent.
@@ -46,6 +47,7 @@ class Program
         ["/api/notices"] = request => notices.DeepClone(),
         ["/api/bankpay"] = BankPay,
         ["/api/join"] = Join,
+        ["/api/findaccount"] = FindAccount,
         ["/api/certphone"] = CertPhone,
         ["/api/checkid"] = request => Used("id", Str(request, "id"))
             ? Result(false, "이미 사용중인 아이디입니다.") : Result(true, "사용 가능한 아이디입니다."),
@@ -228,6 +230,19 @@ class Program
         });
         Save("members.json", members);
         return Result(true, "회원가입이 완료되었습니다.");
+    }
+
+    // Only the id is told; the password never leaves the server.
+    static JsonNode FindAccount(JsonObject request)
+    {
+        string name = Str(request, "name"), email = Str(request, "email");
+        if (string.IsNullOrWhiteSpace(name) || string.IsNullOrWhiteSpace(email))
+            return Result(false, "입력하지 않은 항목이 있습니다.");
+        JsonNode? member = Load("members.json").FirstOrDefault(member => (string?)member?["name"] == name
+            && string.Equals((string?)member?["email"], email, StringComparison.OrdinalIgnoreCase));
+        return member == null
+            ? Result(false, "일치하는 회원 정보가 없습니다.")
+            : Result(true, $"회원님의 아이디는 {(string?)member["id"]} 입니다.");
     }
 
     static JsonNode CertPhone(JsonObject request)

@@ -27,6 +27,16 @@ namespace Naver_AD_Click.Tests
         }
 
         [Fact]
+        public void FindAccountTellsTheIdOnlyForTheJoinedNameAndEmail()
+        {
+            string id = NewId();
+            Assert.True(ApiHelper.ConfirmJoin(id, "pw1234", "pw1234", "찾기", "01012345678", id + "@example.com"));
+
+            Assert.Contains(id, ApiHelper.FindAccount("찾기", id + "@EXAMPLE.com"));
+            Assert.DoesNotContain(id, ApiHelper.FindAccount("찾기", id + "@example.net"));
+        }
+
+        [Fact]
         public void CertPhoneReturnsASixDigitCode()
         {
             Assert.Matches("^[0-9]{6}$", ApiHelper.CertPhone("01012345678"));

@@ -74,6 +74,12 @@ namespace Naver_AD_Click.Helper
             return (bool)answer["result"];
         }
 
+        //이름과 이메일이 맞는 회원의 아이디를 알려주는 메세지
+        public static string FindAccount(string name, string email)
+        {
+            return (string)Post("/api/findaccount", new { name, email })["message"];
+        }
+
         //휴대폰으로 보낸 인증번호
         public static string CertPhone(string phone)
         {
