@@ -12,6 +12,7 @@ namespace Naver_AD_Click.ViewModel
         public LoginViewModel LoginViewModel { get; }
         public SignUpViewModel SignUpViewModel { get; }
         public SignOKViewModel SignOKViewModel { get; }
+        public FindAccountViewModel FindAccountViewModel { get; }
         public MypageViewModel MypageViewMode { get; }
         public NoticePageViewModel NoticePageViewModel { get; }
         public PaymentViewModel PaymentViewModel { get; }
@@ -24,6 +25,7 @@ namespace Naver_AD_Click.ViewModel
             LoginViewModel = new LoginViewModel(this);
             SignUpViewModel = new SignUpViewModel(this);
             SignOKViewModel = new SignOKViewModel(this);
+            FindAccountViewModel = new FindAccountViewModel(this);
             MypageViewMode = new MypageViewModel(this);
             NoticePageViewModel = new NoticePageViewModel(this);
             PaymentViewModel = new PaymentViewModel(this);
@@ -82,6 +84,7 @@ namespace Naver_AD_Click.ViewModel
 
                 if (value == 3) MypageViewMode.Intialize();
                 if (value == 4) NoticePageViewModel.Init();
+                if (value == 9) FindAccountViewModel.Init();
                 if (value == 10) PaymentViewModel.Init();
                 if (value == 11) SignUpViewModel.Init();
 
