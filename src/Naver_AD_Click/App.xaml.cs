@@ -32,11 +32,7 @@ namespace Naver_AD_Click
             notifyIcon = (TaskbarIcon)FindResource("NotifyIcon");
             notifyIcon.DataContext = new NotifyIconViewModel { mainWindowModel = mainWindowModel };
 
-            if (!mainWindowModel.LoginViewModel.IsInitialize)
-            {
-                mainWindowModel.LoginViewModel.IsInitialize = true;
-                mainWindowModel.LoginViewModel.Intialize();
-            }
+            mainWindowModel.LoginViewModel.Intialize();
         }
 
         //다음 실행때 자동 로그인하도록 로그인 정보를 저장한다
