@@ -25,11 +25,13 @@ namespace Naver_AD_Click
         public RelayCommand(Action addNewKey)
         {
             this.addNewKey = addNewKey;
+            _execute = parameters => addNewKey();
         }
 
         public RelayCommand(Action<string> displayMessage)
         {
             this.displayMessage = displayMessage;
+            _execute = parameters => displayMessage(parameters as string);
         }
 
         #endregion

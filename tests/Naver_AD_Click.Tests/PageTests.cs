@@ -79,6 +79,20 @@ namespace Naver_AD_Click.Tests
         }
     }
 
+    public class RelayCommandTests
+    {
+        [Fact]
+        public void ExecuteRunsAnActionWithoutParameterOrWithAString()
+        {
+            string ran = null;
+
+            new RelayCommand(() => ran = "없음").Execute(null);
+            Assert.Equal("없음", ran);
+            new RelayCommand((string text) => ran = text).Execute("문자");
+            Assert.Equal("문자", ran);
+        }
+    }
+
     public class SignOKPageTests
     {
         [Fact]
