@@ -167,6 +167,7 @@ namespace Naver_AD_Click
                 process.Start();
                 process.WaitForExit();
                 string uuid = process.StandardOutput.ReadToEnd().Trim().Replace("UUID", "").Trim().Replace("-", "").Trim();
+                process.Dispose();
                 return uuid;
             }
             catch(Exception exc)
@@ -257,7 +258,7 @@ namespace Naver_AD_Click
                 return true;
             }
 
-            if (V == 2)
+            if (!IsLogin && V == 2)
             {
                 ShowMessageBox("", "로그인 후 이용해주세요.");
                 return true;
