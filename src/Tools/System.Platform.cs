@@ -50,7 +50,7 @@ namespace Tools
             Item.IsExpanded = false;
             foreach (object item in Item.Items)
             {
-                DependencyObject depItem = tv.ItemContainerGenerator.ContainerFromItem(item);
+                DependencyObject depItem = Item.ItemContainerGenerator.ContainerFromItem(item);
 
                 if (depItem != null)
                 {
