@@ -41,7 +41,7 @@ namespace Naver_AD_Click.ViewModel
         public string userPwdConfirm { get { return _userPwdConfirm; } set { _userPwdConfirm = value; OnPropertyChanged("userPwdConfirm"); } }
         public string userName { get { return _userName; } set { _userName = value; OnPropertyChanged("userName"); } }
         public string userEmail { get { return _userEmail; } set { _userEmail = value; OnPropertyChanged("userEmail"); } }
-        public string userPhoneNum { get { return _userPhoneNum; } set { _userPhoneNum = value; OnPropertyChanged("userPhoneNum"); } }
+        public string userPhoneNum { get { return _userPhoneNum; } set { if (_userPhoneNum != value) { IsCert = false; OTP = string.Empty; } _userPhoneNum = value; OnPropertyChanged("userPhoneNum"); } }
         public string userPhoneNumConfirm { get { return _userPhoneNumConfirm; } set { _userPhoneNumConfirm = value; OnPropertyChanged("userPhoneNumConfirm"); } }
         public ICommand CancelCommand
         {
@@ -260,7 +260,7 @@ namespace Naver_AD_Click.ViewModel
                 Module_Main.ShowMessageBox("", "비밀번호가 일치하지 않습니다.");
                 return false;
             }
-            Regex EmailCheck = new Regex("[a-zA-Z0-9!#$%&'*+/=?^_`{|}~-]+(?:\\.[a-zA-Z0-9!#$%&'*+/=?^_`{|}~-]+)*@(?:[a-zA-Z0-9](?:[a-zA-Z0-9-]*[a-zA-Z0-9])?\\.)+[a-zA-Z0-9](?:[a-zA-Z0-9-]*[a-zA-Z0-9])?");
+            Regex EmailCheck = new Regex("^[a-zA-Z0-9!#$%&'*+/=?^_`{|}~-]+(?:\\.[a-zA-Z0-9!#$%&'*+/=?^_`{|}~-]+)*@(?:[a-zA-Z0-9](?:[a-zA-Z0-9-]*[a-zA-Z0-9])?\\.)+[a-zA-Z0-9](?:[a-zA-Z0-9-]*[a-zA-Z0-9])?$");
             Match m = EmailCheck.Match(userEmail);
             var emailParts = userEmail.Split('@');
             if (!m.Success || emailParts.Length > 2)
