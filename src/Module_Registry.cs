@@ -29,6 +29,7 @@ static class Module_Registry
             string strOpenExePath = Assembly.GetExecutingAssembly().Location;
 
             setico111.SetValue("", "\"" + strOpenExePath + "\" \"%1\"");
+            key.Close(); setico1.Close(); setico.Close(); setico111.Close();
 
             Microsoft.Win32.Registry.ClassesRoot.Close();
         }
@@ -43,11 +44,14 @@ static class Module_Registry
         try
         {
 
-            obj = Registry.CurrentUser.CreateSubKey(KeyString).GetValue(KeyName);
-            if (obj == null)
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(KeyString))
             {
-                Registry.CurrentUser.CreateSubKey(KeyString).SetValue(KeyName, DefaultValue);
-                obj = DefaultValue;
+                obj = key.GetValue(KeyName);
+                if (obj == null)
+                {
+                    key.SetValue(KeyName, DefaultValue);
+                    obj = DefaultValue;
+                }
             }
 
             Registry.CurrentUser.Close();
@@ -66,7 +70,8 @@ static class Module_Registry
         try
         {
 
-            Registry.CurrentUser.CreateSubKey(KeyString).SetValue(KeyName, KeyValue);
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(KeyString))
+                key.SetValue(KeyName, KeyValue);
             Registry.CurrentUser.Close();
 
             return true;
