@@ -863,8 +863,8 @@ namespace Naver_AD_Click.ViewModel
                         // The keyword is marked "O" after each page of it is processed.
                         KeyWordList[j].State = "O";
 
-                        // Once more than 5000 rows have built up, ExcelCommand is called and
-                        // ShopingList is emptied. TempStore and the pages are not touched.
+                        // Once more than 5000 rows have built up, ExcelCommand saves and ShopingList
+                        // is emptied. TempStore and the pages are not touched.
                         if (ShopingList.Count > 5000)
                         {
                             Module_Main.ShowMessageBox("자동저장", "자동저장 완료");
@@ -1196,12 +1196,12 @@ namespace Naver_AD_Click.ViewModel
 
         /// <summary>
         /// Sends every row in TempStore as a JSON array through Util.PayWeb.Send, then writes the
-        /// same rows to a desktop CSV. It refuses while the extraction thread is alive or when
-        /// TempStore is empty.
+        /// same rows to a desktop CSV. It refuses while the extraction thread is alive, unless that
+        /// thread's auto-save calls it, or when TempStore is empty.
         /// </summary>
         public void ExcelCommand()
         {
-            if (IsAliveCurrentWorker() == false)
+            if (IsAliveCurrentWorker() == false && Thread.CurrentThread != Module_Main.thr_Work)
             {
                 Module_Main.ShowMessageBox(null, "추출작업이 진행중입니다.");
                 return;

@@ -1383,8 +1383,8 @@ namespace Naver_AD_Click.ViewModel
                                     SearchCount = (count).ToString();
                                     TotalSearchCount = string.Format("{0:#,0}", int.Parse(SearchCount));
 
-                                    // Once more than 5000 rows have gathered, ExcelCommand is
-                                    // called from this worker thread and ShopingList is emptied.
+                                    // Once more than 5000 rows have gathered, ExcelCommand saves
+                                    // from this worker thread and ShopingList is emptied.
                                     // TempStore is not touched here and keeps every row.
                                     if (ShopingList.Count > 5000)
                                     {
@@ -1564,7 +1564,7 @@ namespace Naver_AD_Click.ViewModel
         /// </summary>
         public void ExcelCommand()
         {
-            if (IsAliveCurrentWorker() == false)
+            if (IsAliveCurrentWorker() == false && Thread.CurrentThread != Module_Main.thr_Work)
             {
                 Module_Main.ShowMessageBox(null, $"추출작업이 진행중입니다.");
                 return;
