@@ -10,6 +10,15 @@ public static class StringExtension
         return toSplit.Split(new[] { splitOn }, StringSplitOptions.None);
 
     }
+
+    // Quotes a CSV field that holds a comma, a quote or a line break, doubling its quotes; any
+    // other field is written as it is.
+    public static string CsvField(this string field)
+    {
+        if (field == null || field.IndexOfAny(new[] { ',', '"', '\r', '\n' }) < 0)
+            return field;
+        return "\"" + field.Replace("\"", "\"\"") + "\"";
+    }
 }
 
 static class Module_Registry

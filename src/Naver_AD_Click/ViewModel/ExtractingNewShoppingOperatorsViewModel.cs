@@ -16,6 +16,7 @@ using LiveCharts.Defaults;
 using LiveCharts.Wpf;
 using Naver_AD_Click.Model;
 using Naver_AD_Click.Util;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
@@ -1218,8 +1219,8 @@ namespace Naver_AD_Click.ViewModel
             try
             {
                 // Builds the JSON by string concatenation, one object per row, with a comma before
-                // every object but the first. A null field makes ToString throw, which skips both
-                // the send and the file.
+                // every object but the first. Each value is written as an escaped JSON string, and
+                // a null field as null.
                 string json1 = "[";
 
                 foreach (Shopinginfo shopinfo in TempStore)
@@ -1228,7 +1229,7 @@ namespace Naver_AD_Click.ViewModel
                     {
                         json1 += ",";
                     }
-                    json1 += "{\"name\":\"" + shopinfo.CName.ToString() + "\",\"address\":\"" + shopinfo.CAddress.ToString() + "\",\"tel\":\"" + shopinfo.TelNo.ToString() + "\",\"email\":\"" + shopinfo.Email.ToString() + "\",\"category\":\"" + shopinfo.Category.ToString() + "\",\"regdate\":\"" + shopinfo.RegDate.ToString() + "\"}";
+                    json1 += "{\"name\":" + JsonConvert.ToString(shopinfo.CName) + ",\"address\":" + JsonConvert.ToString(shopinfo.CAddress) + ",\"tel\":" + JsonConvert.ToString(shopinfo.TelNo) + ",\"email\":" + JsonConvert.ToString(shopinfo.Email) + ",\"category\":" + JsonConvert.ToString(shopinfo.Category) + ",\"regdate\":" + JsonConvert.ToString(shopinfo.RegDate) + "}";
                 }
 
                 json1 += "]";
@@ -1244,16 +1245,17 @@ namespace Naver_AD_Click.ViewModel
             }
             catch (Exception ableNotFind)
             {
-                // Failures are written only to the console, and the user sees no message.
                 Console.WriteLine(ableNotFind.ToString());
+                Module_Main.ShowMessageBox("", "저장중 문제가 발생하였습니다. 잠시후 다시 시도해주세요.", ableNotFind.ToString());
             }
 
       
         }
 
         /// <summary>
-        /// Writes the header line and then one line per row to a .csv file on the desktop. The line
-        /// values are joined as they are, and each line ends with a trailing comma before "\n".
+        /// Writes the header line and then one line per row to a .csv file on the desktop. A value
+        /// with a comma, quote or line break is quoted, and each line ends with a trailing comma
+        /// before "\n".
         /// </summary>
         public void Excel(List<Shopinginfo> infoList, string filename, string columNames)
         {
@@ -1271,12 +1273,12 @@ namespace Naver_AD_Click.ViewModel
             foreach (Shopinginfo chanelinfo in infoList)
             {
                 string line = string.Empty;
-                line += chanelinfo.CName + ",";
-                line += chanelinfo.CAddress + ",";
-                line += chanelinfo.TelNo + ",";
-                line += chanelinfo.Email + ",";
-                line += chanelinfo.Category + ",";
-                line += chanelinfo.RegDate + ",";
+                line += chanelinfo.CName.CsvField() + ",";
+                line += chanelinfo.CAddress.CsvField() + ",";
+                line += chanelinfo.TelNo.CsvField() + ",";
+                line += chanelinfo.Email.CsvField() + ",";
+                line += chanelinfo.Category.CsvField() + ",";
+                line += chanelinfo.RegDate.CsvField() + ",";
                 line += "\n";
                 sw.Write(line);
             }

@@ -14,6 +14,7 @@ using LiveCharts.Wpf;
 using Microsoft.Win32;
 using Naver_AD_Click.Model;
 using Naver_AD_Click.Util;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
@@ -1559,8 +1560,8 @@ namespace Naver_AD_Click.ViewModel
         /// Exports every row in TempStore, which holds all rows fetched since the last reset or
         /// confirmed restart, not just the current page or run. It first builds a JSON array
         /// string and passes it to PayWeb.Send with Memcode, then writes the same rows to a
-        /// desktop CSV named with the current time and the row count. Any exception is written to the console, and the
-        /// remaining steps are skipped.
+        /// desktop CSV named with the current time and the row count. Any exception is written to
+        /// the console and shown to the user, and the remaining steps are skipped.
         /// </summary>
         public void ExcelCommand()
         {
@@ -1580,9 +1581,8 @@ namespace Naver_AD_Click.ViewModel
                 try
                 {
                     // The JSON is built by string concatenation, with a comma before every object
-                    // except the first, giving [{"name":…,"domain":…},{…}]. Values are inserted as
-                    // they are, and calling ToString on a null field throws, which skips both the
-                    // send and the CSV.
+                    // except the first, giving [{"name":…,"domain":…},{…}]. Each value is written
+                    // as an escaped JSON string, and a null field as null.
                     string jsonpayload = "[";
                     foreach (Shopinginfo browseItem in TempStore)
                     {
@@ -1591,13 +1591,13 @@ namespace Naver_AD_Click.ViewModel
                             jsonpayload += ",";
                         }
                         jsonpayload += "{" +
-                            "\"name\":\"" + browseItem.CName.ToString() + "\"," +
-                            "\"num\":\"" + browseItem.CNum.ToString() + "\"," +
-                            "\"tel\":\"" + browseItem.TelNo.ToString() + "\"," +
-                            "\"email\":\"" + browseItem.Email.ToString() + "\"," +
-                            "\"address\":\"" + browseItem.CAddress.ToString() + "\"," +
-                            "\"road\":\"" + browseItem.RoadAddress.ToString() + "\"," +
-                            "\"domain\":\"" + browseItem.Domain.ToString() + "\"}";
+                            "\"name\":" + JsonConvert.ToString(browseItem.CName) + "," +
+                            "\"num\":" + JsonConvert.ToString(browseItem.CNum) + "," +
+                            "\"tel\":" + JsonConvert.ToString(browseItem.TelNo) + "," +
+                            "\"email\":" + JsonConvert.ToString(browseItem.Email) + "," +
+                            "\"address\":" + JsonConvert.ToString(browseItem.CAddress) + "," +
+                            "\"road\":" + JsonConvert.ToString(browseItem.RoadAddress) + "," +
+                            "\"domain\":" + JsonConvert.ToString(browseItem.Domain) + "}";
                     }
                     jsonpayload += "]";
                     PayWeb.Send(jsonpayload, "네이버", Memcode);
@@ -1610,6 +1610,7 @@ namespace Naver_AD_Click.ViewModel
                 catch (System.Exception eeee)
                 {
                     Console.WriteLine(eeee.ToString());
+                    Module_Main.ShowMessageBox("", "저장중 문제가 발생하였습니다. 잠시후 다시 시도해주세요.", eeee.ToString());
                 }
             }
 
@@ -1636,17 +1637,17 @@ namespace Naver_AD_Click.ViewModel
 
             foreach (Shopinginfo browseItem in infoList)
             {
-                // Fields are joined with commas as they are, without quoting, and each line ends
-                // with a trailing comma before the newline. Null fields become empty text in the
-                // concatenation.
+                // Fields are joined with commas, a field with a comma, quote or line break quoted,
+                // and each line ends with a trailing comma before the newline. Null fields become
+                // empty text in the concatenation.
                 string contents = string.Empty;
-                contents += browseItem.CName + ",";
-                contents += browseItem.CNum + ",";
-                contents += browseItem.TelNo + ",";
-                contents += browseItem.Email + ",";
-                contents += browseItem.CAddress + ",";
-                contents += browseItem.RoadAddress + ",";
-                contents += browseItem.Domain + ",";
+                contents += browseItem.CName.CsvField() + ",";
+                contents += browseItem.CNum.CsvField() + ",";
+                contents += browseItem.TelNo.CsvField() + ",";
+                contents += browseItem.Email.CsvField() + ",";
+                contents += browseItem.CAddress.CsvField() + ",";
+                contents += browseItem.RoadAddress.CsvField() + ",";
+                contents += browseItem.Domain.CsvField() + ",";
                 contents += "\n";
                 sw.Write(contents);
             }
