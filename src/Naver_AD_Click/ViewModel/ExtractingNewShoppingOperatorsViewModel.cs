@@ -876,6 +876,10 @@ namespace Naver_AD_Click.ViewModel
                 }
                 catch (Exception e)
                 {
+                    // A keyword whose request or response fails is not done: it goes back to
+                    // 대기, as SearchStop leaves it.
+                    KeyWordList[j].State = "대기";
+                    continue;
                 }
 
                 // A keyword is marked done only if ShopingList is non-empty at this point. After

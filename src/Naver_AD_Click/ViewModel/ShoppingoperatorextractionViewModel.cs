@@ -1275,7 +1275,7 @@ namespace Naver_AD_Click.ViewModel
                         int maxpage = -1;
                         // Any result other than "Y" skips the keyword and leaves its state at 추출중.
                         // A missing "result" field or an unparsable maxpageno throws instead, and
-                        // the outer catch swallows the exception.
+                        // the outer catch puts the keyword back to 대기.
                         if (((string)resuljObject["result"]).Equals("Y"))
                         {
                             maxpage = Int32.Parse((string)resuljObject["maxpageno"]);
@@ -1404,11 +1404,15 @@ namespace Naver_AD_Click.ViewModel
                 }
                 catch (Exception)
                 {
+                    // A keyword whose request or response fails is not done: it goes back to
+                    // 대기, as SearchStop leaves it.
+                    KeyWordList[s].State = "대기";
+                    continue;
                 }
 
-                // A keyword is skipped here while ShopingList is empty; otherwise it is marked O
-                // and the status becomes ※추출완료. ShopingList spans keywords, so a later keyword is
-                // also marked O when earlier ones left rows in it.
+                // After a keyword without error, it is skipped here while ShopingList is empty;
+                // otherwise it is marked O and the status becomes ※추출완료. ShopingList spans
+                // keywords, so a later keyword is also marked O when earlier ones left rows in it.
                 if (ShopingList.Count == 0)
                 {
                     continue;
