@@ -267,7 +267,7 @@ class Program
         return new JsonObject { ["result"] = true };
     }
 
-    // The client does not url-encode the form values, so Korean text and spaces arrive raw.
+    // The client url-encodes the keyword; the other form values are plain ASCII.
     static JsonNode Control(string body)
     {
         var form = new Dictionary<string, string>();

@@ -747,9 +747,9 @@ namespace Naver_AD_Click.ViewModel
                     _HTTPPost.SetRequestHeader("Accept-Language", "ko-KR");
                     _HTTPPost.SetRequestHeader("Accept-Encoding", "gzip, deflate");
 
-                    // This first request asks for page 1 only to read maxpageno. The keyword and
-                    // SDate are interpolated into the form body exactly as stored.
-                    _HTTPPost.Send($"dbControl=getMallOrderListCnt&CONNECTCODE=PC&siteUrl=tormenex.net&CLASS=DBPro&keyword={KeyWordList[j].KeyWord}&pagenum=1&DATAS={SDate}");
+                    // This first request asks for page 1 only to read maxpageno. The keyword goes
+                    // into the form body url-encoded, and SDate as stored.
+                    _HTTPPost.Send($"dbControl=getMallOrderListCnt&CONNECTCODE=PC&siteUrl=tormenex.net&CLASS=DBPro&keyword={Uri.EscapeDataString(KeyWordList[j].KeyWord)}&pagenum=1&DATAS={SDate}");
                     JCountry = JObject.Parse(_HTTPPost.ResponseText);
 
                     int EP = -1;
@@ -775,7 +775,7 @@ namespace Naver_AD_Click.ViewModel
                         _HTTPPost.SetRequestHeader("Accept-Language", "ko-KR");
                         _HTTPPost.SetRequestHeader("Accept-Encoding", "gzip, deflate");
 
-                        _HTTPPost.Send($"dbControl=getMallOrderListCnt&CONNECTCODE=PC&siteUrl=tormenex.net&CLASS=DBPro&keyword={KeyWordList[j].KeyWord}&pagenum={i}&DATAS={SDate}");
+                        _HTTPPost.Send($"dbControl=getMallOrderListCnt&CONNECTCODE=PC&siteUrl=tormenex.net&CLASS=DBPro&keyword={Uri.EscapeDataString(KeyWordList[j].KeyWord)}&pagenum={i}&DATAS={SDate}");
                         JCountry = JObject.Parse(_HTTPPost.ResponseText);
 
                         for (int z = 0; z < 20; z++)

@@ -1266,9 +1266,9 @@ namespace Naver_AD_Click.ViewModel
                         httpRequest.SetRequestHeader("Accept-Encoding", "gzip, deflate");
                         // This first request is for page 1 only to read result and maxpageno; the
                         // page itself is requested again inside the loop below. The keyword goes
-                        // into the form body as it is, including the leading space SearchKeyword
-                        // adds.
-                        httpRequest.Send($"dbControl=getMallOrderListCnt&CONNECTCODE=PC&siteUrl=client-site.example&CLASS=DBPro&keyword={KeyWordList[s].KeyWord}&pagenum=1");
+                        // into the form body url-encoded, including the leading space
+                        // SearchKeyword adds.
+                        httpRequest.Send($"dbControl=getMallOrderListCnt&CONNECTCODE=PC&siteUrl=client-site.example&CLASS=DBPro&keyword={Uri.EscapeDataString(KeyWordList[s].KeyWord)}&pagenum=1");
                         
                         JObject resuljObject = JObject.Parse(httpRequest.ResponseText);
 
@@ -1302,7 +1302,7 @@ namespace Naver_AD_Click.ViewModel
                             httpRequest.SetRequestHeader("Content-Type", "application/x-www-form-urlencoded");
                             httpRequest.SetRequestHeader("Accept-Language", "ko-KR");
                             httpRequest.SetRequestHeader("Accept-Encoding", "gzip, deflate");
-                            httpRequest.Send($"dbControl=getMallOrderListCnt&CONNECTCODE=PC&siteUrl=client-site.example&CLASS=DBPro&keyword={KeyWordList[s].KeyWord}&pagenum={pageno}");
+                            httpRequest.Send($"dbControl=getMallOrderListCnt&CONNECTCODE=PC&siteUrl=client-site.example&CLASS=DBPro&keyword={Uri.EscapeDataString(KeyWordList[s].KeyWord)}&pagenum={pageno}");
 
                             resuljObject = JObject.Parse(httpRequest.ResponseText);
 
