@@ -141,7 +141,7 @@ namespace Naver_AD_Click.ViewModel
         int LastKeyword = 0;
         int LastArea = 0;
         /// <summary>
-        /// The colour-blinking thread that each run of GetNewDataFunc starts.
+        /// The colour-blinking thread that each run of GetNewDataFunc starts. It ends with the run.
         /// </summary>
         Thread lb1Thread;
 
@@ -717,7 +717,7 @@ namespace Naver_AD_Click.ViewModel
 
             int abc = 0;
 
-            // Starts the blinking of StateColor, which lb1 performs for the life of the process.
+            // Starts the blinking of StateColor, which lb1 performs while the worker runs.
             ThreadStart lb1ThreadStart = new ThreadStart(lb1);
             lb1Thread = new Thread(lb1ThreadStart);
             lb1Thread.IsBackground = true;
@@ -1654,13 +1654,13 @@ namespace Naver_AD_Click.ViewModel
         }
 
         /// <summary>
-        /// Alternates StateColor between two colours every 800 ms in a loop with no exit. Because
-        /// its thread is a background thread, it ends with the process.
+        /// Alternates StateColor between two colours every 800 ms while the extraction thread runs,
+        /// so it stops when the run ends or is stopped.
         /// </summary>
         public void lb1()
         {
             int sum = 0;
-            while (true)
+            while (IsAliveCurrentWorker() == false)
             {
                 if (sum % 2 == 0)
                 {

@@ -41,7 +41,7 @@ namespace Naver_AD_Click.ViewModel
 
         /// <summary>
         /// Thread running lb1, started anew by every GetDataFunc call to blink StateColor while
-        /// results are fetched.
+        /// results are fetched. It ends with the run.
         /// </summary>
         private Thread lb1Thread;
         public Thread CurrentWorker;
@@ -1234,8 +1234,8 @@ namespace Naver_AD_Click.ViewModel
             StateColor = "#FF26C265";
             int count = 0;
 
-            // A new blinker thread is started on every call. lb1 loops forever, so each blinker
-            // keeps running until the process exits.
+            // A new blinker thread is started on every call. lb1 loops while the worker runs, so
+            // each blinker ends with its run.
             ThreadStart childref1 = new ThreadStart(lb1);
             lb1Thread = new Thread(childref1);
             lb1Thread.IsBackground = true;
@@ -1992,14 +1992,14 @@ namespace Naver_AD_Click.ViewModel
         }
 
         /// <summary>
-        /// Alternates StateColor between green and dark grey every 800 ms and never returns. It
-        /// runs on lb1Thread, a background thread, so it ends only with the process.
+        /// Alternates StateColor between green and dark grey every 800 ms while the worker thread
+        /// runs, so it stops when the run ends or is stopped. It runs on lb1Thread.
         /// </summary>
         public void lb1()
         {
             int i = 0;
 
-            while (true)
+            while (IsAliveCurrentWorker() == false)
             {
                 if (i % 2 == 0)
                 {
