@@ -768,6 +768,8 @@ namespace Naver_AD_Click.ViewModel
                     // never read.
                     for (int i = 1; i <= EP; i++)
                     {
+                        // Waits the chosen delay, in seconds, before each page.
+                        Thread.Sleep(int.Parse(DelayTime) * 1000);
                         _HTTPPost.Open("POST", "https://marketingmonster.kr/lib/control.siso", Type.Missing);
                         _HTTPPost.SetRequestHeader("User-Agent", "Mozilla/5.0 (Windows NT 10.0; WOW64; rv:53.0) Gecko/20100101 Firefox/53.0");
                         _HTTPPost.SetRequestHeader("Accept", "text/html, application/xhtml+xml, image/jxr, */*");
