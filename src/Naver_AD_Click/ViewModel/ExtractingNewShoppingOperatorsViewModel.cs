@@ -463,14 +463,14 @@ namespace Naver_AD_Click.ViewModel
                     DelayTime = "3";
 
                     // Both dates are set to two days ago, which is the latest date DateSelected
-                    // accepts.
+                    // accepts. The end date goes first, so the start date is never after it.
                     DateTime To = DateTime.Now;
                     To = To.AddDays(-2);
-                    SDate = To.ToString("yyyy-MM-dd");
+                    EDate = To.ToString("yyyy-MM-dd");
 
                     To = DateTime.Now;
                     To = To.AddDays(-2);
-                    EDate = To.ToString("yyyy-MM-dd");
+                    SDate = To.ToString("yyyy-MM-dd");
 
                     // The cleared pager is replaced by an empty collection with no arrow buttons.
                     // SearchStart builds the arrow buttons again on the next run.
