@@ -690,7 +690,8 @@ namespace Naver_AD_Click.ViewModel
         {
             // Creates page "1" and its AllExtractinfo entry only on a first run, after a start,
             // reset or confirmed restart. The check for an existing "1" button keeps a second one
-            // from being added.
+            // from being added. No row has been filed yet, so the empty pages an earlier run that
+            // found nothing left behind are dropped first.
             if (_cnt == 0)
             {
                 Module_Main._MainWindow.Dispatcher.Invoke(new Action(() =>
@@ -701,6 +702,7 @@ namespace Naver_AD_Click.ViewModel
                         pd.BackColor = "#26c265";
                         pd.IDX = ((_cnt / 50) + 1).ToString();
 
+                        AllExtractinfo.Clear();
                         AllExtractinfo.Add(new ObservableCollection<Model.Shopinginfo>());
 
                         PageList.Insert(PageList.Count - 2, pd);

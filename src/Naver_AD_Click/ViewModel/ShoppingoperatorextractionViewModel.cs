@@ -1210,7 +1210,8 @@ namespace Naver_AD_Click.ViewModel
             #region 첫 작업시
             // On a first run (_cnt 0 after a start, reset or confirmed restart), the page-1 button
             // and its empty page collection are created, unless a button "1" already exists. The
-            // button goes before the two right arrows.
+            // button goes before the two right arrows. No row has been filed yet, so the empty
+            // pages an earlier run that found nothing left behind are dropped first.
             if (_cnt == 0)
             {
                 Module_Main._MainWindow.Dispatcher.Invoke(new System.Action(() =>
@@ -1221,6 +1222,7 @@ namespace Naver_AD_Click.ViewModel
                         A.BackColor = "#26c265";
                         // With _cnt at 0, this is always "1".
                         A.IDX = (_cnt / 50 + 1).ToString();
+                        AllExtractinfo.Clear();
                         AllExtractinfo.Add(new ObservableCollection<Shopinginfo>());
                         PageList.Insert(PageList.Count - 2, A);
                     }
