@@ -1294,7 +1294,7 @@ namespace Naver_AD_Click.ViewModel
             fs.Close();
 
             // The confirmation appears only after both streams have closed.
-            Module_Main.ShowMessageBox(null, "바탕화면에 [쇼핑사업자 추출] 리스트가 저장되었습니다.");
+            Module_Main.ShowMessageBox(null, "바탕화면에 [쇼핑 신규사업자 추출] 리스트가 저장되었습니다.");
         }
 
         /// <summary>

@@ -1661,7 +1661,7 @@ namespace Naver_AD_Click.ViewModel
             sw.Close();
             fs.Close();
             // The message appears after both streams are closed, so the file is complete by then.
-            Module_Main.ShowMessageBox(null, $"바탕화면에 [쇼핑 신규사업자 추출] 리스트가 저장되었습니다.");
+            Module_Main.ShowMessageBox(null, $"바탕화면에 [쇼핑사업자 추출] 리스트가 저장되었습니다.");
         }
 
 
