@@ -431,9 +431,7 @@ namespace Naver_AD_Click.ViewModel
             }
             else
             {
-                // IsAliveCurrentWorker returns false while the extraction thread runs, so false
-                // here means busy.
-                if (IsAliveCurrentWorker() == false)
+                if (IsCurrentWorkerIdle() == false)
                 {
                     Module_Main.ShowMessageBox(null, "추출작업이 진행중입니다.");
                     return;
@@ -493,9 +491,9 @@ namespace Naver_AD_Click.ViewModel
 
         /// <summary>
         /// Returns true when there is no worker thread or the worker has finished, and false while
-        /// Module_Main.thr_Work is alive. Callers treat false as busy.
+        /// Module_Main.thr_Work is alive.
         /// </summary>
-        public bool IsAliveCurrentWorker()
+        public bool IsCurrentWorkerIdle()
         {
             if (Module_Main.thr_Work != null && Module_Main.thr_Work.IsAlive)
             {
@@ -511,7 +509,7 @@ namespace Naver_AD_Click.ViewModel
         public void SearchStop()
         {
             //추출 정지 버튼..
-            if (IsAliveCurrentWorker() == false)
+            if (IsCurrentWorkerIdle() == false)
             {
                 Module_Main.ShowMessageBoxYesNo("", "작업을 정지 하겠습니까?");
                 if (Module_Main.IsYesNo == false)
@@ -1155,7 +1153,7 @@ namespace Naver_AD_Click.ViewModel
         /// </summary>
         public void SelectedItemDel()
         {
-            if (IsAliveCurrentWorker() == false)
+            if (IsCurrentWorkerIdle() == false)
             {
                 Module_Main.ShowMessageBox(null, "추출작업이 진행중입니다.");
                 return;
@@ -1210,7 +1208,7 @@ namespace Naver_AD_Click.ViewModel
         /// </summary>
         public void ExcelCommand()
         {
-            if (IsAliveCurrentWorker() == false && Thread.CurrentThread != Module_Main.thr_Work)
+            if (IsCurrentWorkerIdle() == false && Thread.CurrentThread != Module_Main.thr_Work)
             {
                 Module_Main.ShowMessageBox(null, "추출작업이 진행중입니다.");
                 return;
@@ -1664,7 +1662,7 @@ namespace Naver_AD_Click.ViewModel
         public void lb1()
         {
             int sum = 0;
-            while (IsAliveCurrentWorker() == false)
+            while (IsCurrentWorkerIdle() == false)
             {
                 if (sum % 2 == 0)
                 {

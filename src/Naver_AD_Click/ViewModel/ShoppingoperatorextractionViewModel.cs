@@ -713,9 +713,7 @@ namespace Naver_AD_Click.ViewModel
                 Module_Main.ShowMessageBox("", "초기화할 항목이 없습니다.");
                 return;
             }
-            // IsAliveCurrentWorker returns false while the worker thread runs, so false here means
-            // a run is in progress.
-            if (IsAliveCurrentWorker() == false)
+            if (IsCurrentWorkerIdle() == false)
             {
                 Module_Main.ShowMessageBox(null, $"추출작업이 진행중입니다.");
                 return;
@@ -1015,9 +1013,9 @@ namespace Naver_AD_Click.ViewModel
 
         /// <summary>
         /// Returns false while Module_Main.thr_Work exists and is still running, and true
-        /// otherwise. Callers therefore treat false as "a run is in progress", despite the name.
+        /// otherwise.
         /// </summary>
-        public bool IsAliveCurrentWorker()
+        public bool IsCurrentWorkerIdle()
         {
             if (Module_Main.thr_Work != null && Module_Main.thr_Work.IsAlive)
                 return false;
@@ -1032,7 +1030,7 @@ namespace Naver_AD_Click.ViewModel
         /// </summary>
         public void SearchStop()
         {
-            if (IsAliveCurrentWorker() == false)
+            if (IsCurrentWorkerIdle() == false)
             {
                 Module_Main.ShowMessageBoxYesNo("", "작업을 정지 하겠습니까?");
                 if (Module_Main.IsYesNo == false) return;
@@ -1514,7 +1512,7 @@ namespace Naver_AD_Click.ViewModel
         /// </summary>
         public void SelectedItemDel()
         {
-            if (IsAliveCurrentWorker() == false)
+            if (IsCurrentWorkerIdle() == false)
             {
                 Module_Main.ShowMessageBox(null, $"추출작업이 진행중입니다.");
                 return;
@@ -1571,7 +1569,7 @@ namespace Naver_AD_Click.ViewModel
         /// </summary>
         public void ExcelCommand()
         {
-            if (IsAliveCurrentWorker() == false && Thread.CurrentThread != Module_Main.thr_Work)
+            if (IsCurrentWorkerIdle() == false && Thread.CurrentThread != Module_Main.thr_Work)
             {
                 Module_Main.ShowMessageBox(null, $"추출작업이 진행중입니다.");
                 return;
@@ -2001,7 +1999,7 @@ namespace Naver_AD_Click.ViewModel
         {
             int i = 0;
 
-            while (IsAliveCurrentWorker() == false)
+            while (IsCurrentWorkerIdle() == false)
             {
                 if (i % 2 == 0)
                 {
