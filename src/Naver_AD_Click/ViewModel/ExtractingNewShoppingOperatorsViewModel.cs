@@ -143,7 +143,7 @@ namespace Naver_AD_Click.ViewModel
         /// <summary>
         /// The colour-blinking thread that each run of GetNewDataFunc starts. It ends with the run.
         /// </summary>
-        Thread lb1Thread;
+        Thread BlinkThread;
 
 
         /// <summary>
@@ -717,11 +717,10 @@ namespace Naver_AD_Click.ViewModel
 
             int abc = 0;
 
-            // Starts the blinking of StateColor, which lb1 performs while the worker runs.
-            ThreadStart lb1ThreadStart = new ThreadStart(lb1);
-            lb1Thread = new Thread(lb1ThreadStart);
-            lb1Thread.IsBackground = true;
-            lb1Thread.Start();
+            // Starts BlinkStateColor, which blinks StateColor while the worker runs.
+            BlinkThread = new Thread(BlinkStateColor);
+            BlinkThread.IsBackground = true;
+            BlinkThread.Start();
 
             // Keywords are fetched in list order. LastKeyword records the index being fetched.
             for (int j = 0; j < KeyWordList.Count; j++)
@@ -1659,7 +1658,7 @@ namespace Naver_AD_Click.ViewModel
         /// Alternates StateColor between two colours every 800 ms while the extraction thread runs,
         /// so it stops when the run ends or is stopped.
         /// </summary>
-        public void lb1()
+        public void BlinkStateColor()
         {
             int sum = 0;
             while (IsCurrentWorkerIdle() == false)

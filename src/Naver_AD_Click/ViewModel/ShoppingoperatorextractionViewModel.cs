@@ -40,10 +40,10 @@ namespace Naver_AD_Click.ViewModel
         #region >> 필드 선언
 
         /// <summary>
-        /// Thread running lb1, started anew by every GetDataFunc call to blink StateColor while
-        /// results are fetched. It ends with the run.
+        /// Thread running BlinkStateColor, started anew by every GetDataFunc call while results
+        /// are fetched. It ends with the run.
         /// </summary>
-        private Thread lb1Thread;
+        private Thread BlinkThread;
         public Thread CurrentWorker;
         /// <summary>
         /// Passed as the last argument of PayWeb.Send when results are exported.
@@ -130,8 +130,8 @@ namespace Naver_AD_Click.ViewModel
         private int _TotalCount = 0;
 
         /// <summary>
-        /// Colour of the status indicator. While a run is in progress, lb1 alternates it between
-        /// "#26c265" and "#333" every 800 ms.
+        /// Colour of the status indicator. While a run is in progress, BlinkStateColor alternates
+        /// it between "#26c265" and "#333" every 800 ms.
         /// </summary>
         private string _StateColor = "#FF26C265";
 
@@ -1234,12 +1234,11 @@ namespace Naver_AD_Click.ViewModel
             StateColor = "#FF26C265";
             int count = 0;
 
-            // A new blinker thread is started on every call. lb1 loops while the worker runs, so
-            // each blinker ends with its run.
-            ThreadStart childref1 = new ThreadStart(lb1);
-            lb1Thread = new Thread(childref1);
-            lb1Thread.IsBackground = true;
-            lb1Thread.Start();
+            // A new blinker thread is started on every call. BlinkStateColor loops while the
+            // worker runs, so each blinker ends with its run.
+            BlinkThread = new Thread(BlinkStateColor);
+            BlinkThread.IsBackground = true;
+            BlinkThread.Start();
 
             for (int s = 0; s < KeyWordList.Count; s++)
             {
@@ -1993,9 +1992,9 @@ namespace Naver_AD_Click.ViewModel
 
         /// <summary>
         /// Alternates StateColor between green and dark grey every 800 ms while the worker thread
-        /// runs, so it stops when the run ends or is stopped. It runs on lb1Thread.
+        /// runs, so it stops when the run ends or is stopped. It runs on BlinkThread.
         /// </summary>
-        public void lb1()
+        public void BlinkStateColor()
         {
             int i = 0;
 
