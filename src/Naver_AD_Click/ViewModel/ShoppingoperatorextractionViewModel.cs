@@ -897,9 +897,9 @@ namespace Naver_AD_Click.ViewModel
                     // chart show it.
                     SeriesCollection = series;
                 }
-                catch (Exception eee)
+                catch (Exception exc)
                 {
-                    MessageBox.Show(eee.ToString());
+                    MessageBox.Show(exc.ToString());
                 }
 
                 try
@@ -976,9 +976,9 @@ namespace Naver_AD_Click.ViewModel
 
                     SeriesCollection2 = series2;
                 }
-                catch (Exception eee)
+                catch (Exception exc)
                 {
-                    MessageBox.Show(eee.ToString());
+                    MessageBox.Show(exc.ToString());
                 }
             }
             else if (!ChartCheckd)
@@ -1107,14 +1107,14 @@ namespace Naver_AD_Click.ViewModel
 
             // The delay must be present, must parse as an int and must be at least 1. Each failure
             // shows a message and returns before the worker at the end is started.
-            if (string.IsNullOrEmpty(DelayTime.ToString()))
+            if (string.IsNullOrEmpty(DelayTime))
             {
                 Module_Main.ShowMessageBox("", "딜레이를 설정해주세요.");
                 return;
             }
 
-            int intservernumber = 0;
-            if (!int.TryParse(DelayTime.ToString(), out intservernumber))
+            int delay = 0;
+            if (!int.TryParse(DelayTime, out delay))
             {
                 Module_Main.ShowMessageBox("", "딜레이는 정수만 가능합니다.");
                 return;
@@ -1269,15 +1269,15 @@ namespace Naver_AD_Click.ViewModel
                         // SearchKeyword adds.
                         httpRequest.Send($"dbControl=getMallOrderListCnt&CONNECTCODE=PC&siteUrl=client-site.example&CLASS=DBPro&keyword={Uri.EscapeDataString(KeyWordList[s].KeyWord)}&pagenum=1");
                         
-                        JObject resuljObject = JObject.Parse(httpRequest.ResponseText);
+                        JObject resultObject = JObject.Parse(httpRequest.ResponseText);
 
                         int maxpage = -1;
                         // Any result other than "Y" skips the keyword and leaves its state at 추출중.
                         // A missing "result" field or an unparsable maxpageno throws instead, and
                         // the outer catch puts the keyword back to 대기.
-                        if (((string)resuljObject["result"]).Equals("Y"))
+                        if (((string)resultObject["result"]).Equals("Y"))
                         {
-                            maxpage = Int32.Parse((string)resuljObject["maxpageno"]);
+                            maxpage = Int32.Parse((string)resultObject["maxpageno"]);
                         }
                         else
                         {
@@ -1303,7 +1303,7 @@ namespace Naver_AD_Click.ViewModel
                             httpRequest.SetRequestHeader("Accept-Encoding", "gzip, deflate");
                             httpRequest.Send($"dbControl=getMallOrderListCnt&CONNECTCODE=PC&siteUrl=client-site.example&CLASS=DBPro&keyword={Uri.EscapeDataString(KeyWordList[s].KeyWord)}&pagenum={pageno}");
 
-                            resuljObject = JObject.Parse(httpRequest.ResponseText);
+                            resultObject = JObject.Parse(httpRequest.ResponseText);
 
 
                             // Each page is read as up to 20 rows. When a page holds fewer, the
@@ -1315,13 +1315,13 @@ namespace Naver_AD_Click.ViewModel
                                 {
                                     Shopinginfo browseItem = new Shopinginfo();//리스트에 아이템 1개 넣기
 
-                                    browseItem.CName = (string)resuljObject["data"][k]["C"];
-                                    browseItem.CNum = (string)resuljObject["data"][k]["D"];
-                                    browseItem.TelNo = (string)resuljObject["data"][k]["G"];
-                                    browseItem.Email = (string)resuljObject["data"][k]["H"];
-                                    browseItem.CAddress = (string)resuljObject["data"][k]["J"];
-                                    browseItem.RoadAddress = (string)resuljObject["data"][k]["K"];
-                                    browseItem.Domain = (string)resuljObject["data"][k]["P"];
+                                    browseItem.CName = (string)resultObject["data"][k]["C"];
+                                    browseItem.CNum = (string)resultObject["data"][k]["D"];
+                                    browseItem.TelNo = (string)resultObject["data"][k]["G"];
+                                    browseItem.Email = (string)resultObject["data"][k]["H"];
+                                    browseItem.CAddress = (string)resultObject["data"][k]["J"];
+                                    browseItem.RoadAddress = (string)resultObject["data"][k]["K"];
+                                    browseItem.Domain = (string)resultObject["data"][k]["P"];
 
                                     // All collection changes happen inside this dispatcher call,
                                     // because the bound ObservableCollections have to be changed
@@ -1610,10 +1610,10 @@ namespace Naver_AD_Click.ViewModel
                     // lists the seven columns in the same order Excel writes each row.
                     Excel(TempStore.ToList(), "플레이스 정보수집기 쇼핑사업자 추출 " + String.Format("{0:yyyy-MM-dd HH:mm:ss}", System.DateTime.Now).Replace('.', ' ').Replace(':', ' ') + " " + TempStore.Count.ToString() + "개", "상호,사업자번호,전화번호,전자우편,사업장 소재지,소재지(도로명),인터넷 도메인" + "\n");
                 }
-                catch (System.Exception eeee)
+                catch (System.Exception exc)
                 {
-                    Console.WriteLine(eeee.ToString());
-                    Module_Main.ShowMessageBox("", "저장중 문제가 발생하였습니다. 잠시후 다시 시도해주세요.", eeee.ToString());
+                    Console.WriteLine(exc.ToString());
+                    Module_Main.ShowMessageBox("", "저장중 문제가 발생하였습니다. 잠시후 다시 시도해주세요.", exc.ToString());
                 }
             }
 
@@ -1674,12 +1674,12 @@ namespace Naver_AD_Click.ViewModel
             // Null and the "..." placeholder are ignored, and nothing happens while
             // Module_Main.IsWorking(1) is true.
             if (p == null) return;
-            Page ppp = p as Page;
+            Page clickedPage = p as Page;
 
-            if (ppp.IDX == "...")
+            if (clickedPage.IDX == "...")
                 return;
             if (Module_Main.IsWorking(1)) return;
-            if (ppp.IDX == "◀◀")
+            if (clickedPage.IDX == "◀◀")
             {
                 // The view is already on page 1 when the first numbered button is "1" and is
                 // highlighted.
@@ -1759,7 +1759,7 @@ namespace Naver_AD_Click.ViewModel
                     stores = AllExtractinfo[0];
                 }
             }
-            else if (ppp.IDX == "▶▶")
+            else if (clickedPage.IDX == "▶▶")
             {
                 // The view is already at the end when the last numbered button is at least
                 // LastPage and is highlighted.
@@ -1837,7 +1837,7 @@ namespace Naver_AD_Click.ViewModel
                     stores = AllExtractinfo[LastPage - 1];
                 }
             }
-            else if (ppp.IDX == "◀")
+            else if (clickedPage.IDX == "◀")
             {
                 // ◀ has three cases: already on page 1; the window starts at 1, so only the
                 // highlight moves left; or the window slides one page to the left.
@@ -1907,7 +1907,7 @@ namespace Naver_AD_Click.ViewModel
                 }
 
             }
-            else if (ppp.IDX == "▶")
+            else if (clickedPage.IDX == "▶")
             {
                 // Mirror of ◀: already on the last page; the window already ends at LastPage, so
                 // only the highlight moves right; or the window slides one page to the right.
@@ -1984,9 +1984,9 @@ namespace Naver_AD_Click.ViewModel
                 for (int i = 0; i < PageList.Count(); i++)
                     PageList[i].BackColor = "Transparent";
 
-                ppp.BackColor = "#26c265";
+                clickedPage.BackColor = "#26c265";
 
-                stores = AllExtractinfo[int.Parse(ppp.IDX) - 1];
+                stores = AllExtractinfo[int.Parse(clickedPage.IDX) - 1];
             }
         }
 
