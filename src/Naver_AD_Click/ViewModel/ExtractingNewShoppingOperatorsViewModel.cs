@@ -120,14 +120,14 @@ namespace Naver_AD_Click.ViewModel
         public void SizeChange()
         {
             double width = Module_Main._MainWindow.ActualWidth;
-            double Mytool = (width * 0.53);
-            NameWidth = (Mytool * 0.11).ToString();
-            AddressWidth = (Mytool * 0.22).ToString();
-            TelNoWidth = (Mytool * 0.15).ToString();
-            EmailWidth = (Mytool * 0.15).ToString();
-            CategoryWidth = (Mytool * 0.20).ToString();
-            RegWidth = (Mytool * 0.14).ToString();
-            RegWidth = (Mytool * 0.14).ToString();
+            double baseWidth = (width * 0.53);
+            NameWidth = (baseWidth * 0.11).ToString();
+            AddressWidth = (baseWidth * 0.22).ToString();
+            TelNoWidth = (baseWidth * 0.15).ToString();
+            EmailWidth = (baseWidth * 0.15).ToString();
+            CategoryWidth = (baseWidth * 0.20).ToString();
+            RegWidth = (baseWidth * 0.14).ToString();
+            RegWidth = (baseWidth * 0.14).ToString();
         }
         bool _Checked = false;
         public bool Checked { get { return _Checked; } set { _Checked = value; OnPropertyChanged("Checked"); } }
@@ -224,7 +224,7 @@ namespace Naver_AD_Click.ViewModel
         /// <summary>
         /// Holds the most recently parsed response. Every request in GetNewDataFunc overwrites it.
         /// </summary>
-        JObject JCountry;
+        JObject JResult;
 
         public ICommand SelectedItemDelCommand
         {
@@ -715,7 +715,7 @@ namespace Naver_AD_Click.ViewModel
 
             Random random = new Random();
 
-            int abc = 0;
+            int rowCount = 0;
 
             // Starts BlinkStateColor, which blinks StateColor while the worker runs.
             BlinkThread = new Thread(BlinkStateColor);
@@ -726,8 +726,8 @@ namespace Naver_AD_Click.ViewModel
             for (int j = 0; j < KeyWordList.Count; j++)
             {
                 LastKeyword = j;
-                string location = KeyWordList[j].KeyWord;
-                if (location == KeyWordList[j].KeyWord)
+                string keyword = KeyWordList[j].KeyWord;
+                if (keyword == KeyWordList[j].KeyWord)
                 {
                     KeyWordList[j].State = "추출중";
                     KeyWordStateColor = "#FF26C265";
@@ -749,14 +749,14 @@ namespace Naver_AD_Click.ViewModel
                     // This first request asks for page 1 only to read maxpageno. The keyword goes
                     // into the form body url-encoded, and SDate as stored.
                     _HTTPPost.Send($"dbControl=getMallOrderListCnt&CONNECTCODE=PC&siteUrl=tormenex.net&CLASS=DBPro&keyword={Uri.EscapeDataString(KeyWordList[j].KeyWord)}&pagenum=1&DATAS={SDate}");
-                    JCountry = JObject.Parse(_HTTPPost.ResponseText);
+                    JResult = JObject.Parse(_HTTPPost.ResponseText);
 
                     int EP = -1;
                     // A result other than "Y" skips the keyword without changing its state. This
                     // EP is a local variable and hides the field of the same name.
-                    if (((string)JCountry["result"]).Equals("Y"))
+                    if (((string)JResult["result"]).Equals("Y"))
                     {
-                        EP = int.Parse((string)JCountry["maxpageno"]);
+                        EP = int.Parse((string)JResult["maxpageno"]);
                     }
                     else
                     {
@@ -777,19 +777,19 @@ namespace Naver_AD_Click.ViewModel
                         _HTTPPost.SetRequestHeader("Accept-Encoding", "gzip, deflate");
 
                         _HTTPPost.Send($"dbControl=getMallOrderListCnt&CONNECTCODE=PC&siteUrl=tormenex.net&CLASS=DBPro&keyword={Uri.EscapeDataString(KeyWordList[j].KeyWord)}&pagenum={i}&DATAS={SDate}");
-                        JCountry = JObject.Parse(_HTTPPost.ResponseText);
+                        JResult = JObject.Parse(_HTTPPost.ResponseText);
 
                         for (int z = 0; z < 20; z++)
                         {
                             try
                             {
-                                DateTime RegDateTime = DateTime.Parse((string)JCountry["data"][z]["I"]);
+                                DateTime RegDateTime = DateTime.Parse((string)JResult["data"][z]["I"]);
                                 Shopinginfo shopinginfo = new Shopinginfo();
-                                shopinginfo.CName = (string)JCountry["data"][z]["C"];
-                                shopinginfo.CAddress = (string)JCountry["data"][z]["J"];
-                                shopinginfo.TelNo = (string)JCountry["data"][z]["G"];
-                                shopinginfo.Email = (string)JCountry["data"][z]["H"];
-                                shopinginfo.Category = (string)JCountry["data"][z]["O"];
+                                shopinginfo.CName = (string)JResult["data"][z]["C"];
+                                shopinginfo.CAddress = (string)JResult["data"][z]["J"];
+                                shopinginfo.TelNo = (string)JResult["data"][z]["G"];
+                                shopinginfo.Email = (string)JResult["data"][z]["H"];
+                                shopinginfo.Category = (string)JResult["data"][z]["O"];
                                 shopinginfo.RegDate = RegDateTime.ToString("yyyy.MM.dd");
 
 
@@ -848,11 +848,11 @@ namespace Naver_AD_Click.ViewModel
                                     _cnt++;
                                 }));
 
-                                // abc counts the rows of this run. TotalSearchCount shows it with
-                                // thousands separators, so 12345 becomes "12,345". AutoScrool
-                                // receives each new row.
-                                abc++;
-                                SearchCount = abc.ToString();
+                                // rowCount counts the rows of this run. TotalSearchCount shows
+                                // it with thousands separators, so 12345 becomes "12,345".
+                                // AutoScrool receives each new row.
+                                rowCount++;
+                                SearchCount = rowCount.ToString();
                                 AutoScrool = shopinginfo;
                                 TotalSearchCount = string.Format("{0:#,0}", int.Parse(SearchCount));
                             }
@@ -963,41 +963,41 @@ namespace Naver_AD_Click.ViewModel
                     // example, "A > B" and "A > C" both count as "A".
                     IEnumerable<string> categories = TempSerchResult.Select(dr => dr.Category.Split('>')[0].Trim());
                     categories = categories.Distinct();
-                    Dictionary<string, int> gd = new Dictionary<string, int>();
+                    Dictionary<string, int> Count_By_Category = new Dictionary<string, int>();
 
                     foreach (string Cate in categories)
                     {
                         // Counts the rows for each distinct key with a full scan per key. A row
                         // whose Category is null throws and ends up in the catch.
-                        int abc = TempSerchResult.Where(C => Cate.Equals(C.Category.Split('>')[0].Trim())).Count();
-                        gd.Add(Cate, abc);
+                        int count = TempSerchResult.Where(C => Cate.Equals(C.Category.Split('>')[0].Trim())).Count();
+                        Count_By_Category.Add(Cate, count);
                     }
 
-                    int i2 = 0;
+                    int cnt = 0;
 
                     // Keys are taken in descending order of count, and the loop stops after five.
                     // Each RowSeries is created on the UI thread through the dispatcher, and its
                     // label reads as "key(count)".
-                    foreach (var item in gd.OrderByDescending(key => key.Value))
+                    foreach (var item in Count_By_Category.OrderByDescending(key => key.Value))
                     {
 
                         Module_Main._MainWindow.Dispatcher.Invoke(new Action(() => {
                             series.Add(new RowSeries { Title = item.Key, Values = new ChartValues<ObservableValue>() { new ObservableValue(item.Value) }, LabelPoint = chartPoint => string.Format("{1}({0})", chartPoint.X, item.Key), DataLabels = true, FontWeight = FontWeights.Regular, StrokeThickness = 0, Stroke = null, RowPadding = 15, Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FFFFFF")) });
                         }));
 
-                        i2++;
-                        if(i2 == 5)
+                        cnt++;
+                        if(cnt == 5)
                         {
                             break;
                         }
                     }
                     SeriesCollection = series;
                 }
-                catch (Exception b)
+                catch (Exception exc)
                 {
                     // Any failure in building this chart shows the full exception text in a
                     // message box. The second chart is still attempted.
-                    MessageBox.Show(b.ToString());
+                    MessageBox.Show(exc.ToString());
                 }
 
                 try
@@ -1018,15 +1018,15 @@ namespace Naver_AD_Click.ViewModel
                     // used whole.
                     IEnumerable<string> categories = TempSerchResult.Select(dr => dr.CAddress.Split('구')[0].Trim());
                     categories = categories.Distinct();
-                    int i2 = 0;
-                    Dictionary<string, int> gd = new Dictionary<string, int>();
+                    int cnt = 0;
+                    Dictionary<string, int> Count_By_Category = new Dictionary<string, int>();
 
                     foreach (string Cate in categories)
                     {
                         // Rows whose address is exactly "--" are left out of the counts. Their key
                         // can still appear with a count of zero.
-                        int abc = TempSerchResult.Where(C => Cate.Equals(C.CAddress.Split('구')[0].Trim()) && C.CAddress != "--").Count();
-                        gd.Add(Cate, abc);
+                        int count = TempSerchResult.Where(C => Cate.Equals(C.CAddress.Split('구')[0].Trim()) && C.CAddress != "--").Count();
+                        Count_By_Category.Add(Cate, count);
                     }
 
                     int sum = 0;
@@ -1034,26 +1034,26 @@ namespace Naver_AD_Click.ViewModel
                     // The first five keys in descending order get their own bars, and the counts
                     // of the rest are summed. For example, with eight keys the last three are
                     // added together into sum.
-                    foreach (var item in gd.OrderByDescending(key => key.Value))
+                    foreach (var item in Count_By_Category.OrderByDescending(key => key.Value))
                     {
-                        if(i2 < 5)
+                        if(cnt < 5)
                          Module_Main._MainWindow.Dispatcher.Invoke(new Action(() => { series.Add(new RowSeries { Title = item.Key, Values = new ChartValues<ObservableValue>() { new ObservableValue(item.Value) }, LabelPoint = chartPoint => string.Format("{1}({0})", chartPoint.X, item.Key), DataLabels = true, FontWeight = FontWeights.Regular, StrokeThickness = 0, Stroke = null, RowPadding = 15, Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FFFFFF")) }); }));
                         else
                             sum += item.Value;
 
-                        i2++;
+                        cnt++;
                     }
 
                     // The extra bar, labelled "기타", is added only when there were more than five
                     // keys.
-                    if (i2 > 5)
+                    if (cnt > 5)
                         Module_Main._MainWindow.Dispatcher.Invoke(new Action(() => { series.Add(new RowSeries { Title = "기타", Values = new ChartValues<ObservableValue>() { new ObservableValue(sum) }, LabelPoint = chartPoint => string.Format("기타({0})", chartPoint.X), DataLabels = true, FontWeight = FontWeights.Regular, StrokeThickness = 0, Stroke = null, RowPadding = 15, Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FFFFFF")) }); }));
 
                     SeriesCollection2 = series;
                 }
-                catch (Exception b)
+                catch (Exception exc)
                 {
-                    MessageBox.Show(b.ToString());
+                    MessageBox.Show(exc.ToString());
                 }
             }
             else if (ChartCheckd == false)
@@ -1248,10 +1248,10 @@ namespace Naver_AD_Click.ViewModel
                 this.Excel(TempStore.ToList(), "[플레이스_정보수집기 쇼핑_신규사업자_추출 " + DateTime.Now.ToString("yyyyMMddHHmmss").Replace('.', ' ').Replace(':', ' ') + "]" + TempStore.Count.ToString() + "개",
                 "상호,주소,전화번호,이메일주소,업종,등록일\n");
             }
-            catch (Exception ableNotFind)
+            catch (Exception exc)
             {
-                Console.WriteLine(ableNotFind.ToString());
-                Module_Main.ShowMessageBox("", "저장중 문제가 발생하였습니다. 잠시후 다시 시도해주세요.", ableNotFind.ToString());
+                Console.WriteLine(exc.ToString());
+                Module_Main.ShowMessageBox("", "저장중 문제가 발생하였습니다. 잠시후 다시 시도해주세요.", exc.ToString());
             }
 
       
@@ -1275,15 +1275,15 @@ namespace Naver_AD_Click.ViewModel
             StreamWriter sw = new StreamWriter(fs, Encoding.Default);
 
             sw.Write(columNames);
-            foreach (Shopinginfo chanelinfo in infoList)
+            foreach (Shopinginfo shopinginfo in infoList)
             {
                 string line = string.Empty;
-                line += chanelinfo.CName.CsvField() + ",";
-                line += chanelinfo.CAddress.CsvField() + ",";
-                line += chanelinfo.TelNo.CsvField() + ",";
-                line += chanelinfo.Email.CsvField() + ",";
-                line += chanelinfo.Category.CsvField() + ",";
-                line += chanelinfo.RegDate.CsvField() + ",";
+                line += shopinginfo.CName.CsvField() + ",";
+                line += shopinginfo.CAddress.CsvField() + ",";
+                line += shopinginfo.TelNo.CsvField() + ",";
+                line += shopinginfo.Email.CsvField() + ",";
+                line += shopinginfo.Category.CsvField() + ",";
+                line += shopinginfo.RegDate.CsvField() + ",";
                 line += "\n";
                 sw.Write(line);
             }
@@ -1324,11 +1324,11 @@ namespace Naver_AD_Click.ViewModel
         {
             if (p == null)
                 return;
-            Page t = p as Page;
+            Page clickedPage = p as Page;
 
             // The "..." button is ignored, and the click is refused while Module_Main.IsWorking(1)
             // reports true.
-            if (t.IDX == "...")
+            if (clickedPage.IDX == "...")
                 return;
 
             if (Module_Main.IsWorking(1))
@@ -1339,7 +1339,7 @@ namespace Naver_AD_Click.ViewModel
             // ◀◀ rebuilds the pager with pages 1 to 5, or fewer if LastPage is smaller, and shows
             // page 1. If page 1 is already the first button and highlighted, it only shows a
             // message.
-            if (t.IDX == "◀◀")
+            if (clickedPage.IDX == "◀◀")
             {
                 if (int.Parse(PageList[2].IDX) <= 1 && PageList[2].BackColor == "#26c265")
                 {
@@ -1423,7 +1423,7 @@ namespace Naver_AD_Click.ViewModel
                     stores = AllExtractinfo[0];
                 }
             }
-            else if (t.IDX == "▶▶")
+            else if (clickedPage.IDX == "▶▶")
             {
                 // ▶▶ rebuilds the pager to end at LastPage and shows that page. If the last button
                 // already is LastPage and highlighted, it only shows a message.
@@ -1506,7 +1506,7 @@ namespace Naver_AD_Click.ViewModel
                     stores = AllExtractinfo[LastPage - 1];
                 }
             }
-            else if (t.IDX == "◀")
+            else if (clickedPage.IDX == "◀")
             {
                 // ◀ has three cases: the first page is already shown; the window already starts at
                 // 1, so only the highlight moves; or the window slides left by one.
@@ -1517,26 +1517,26 @@ namespace Naver_AD_Click.ViewModel
                 else if (int.Parse(PageList[2].IDX) <= 1 && PageList[2].BackColor != "#26c265")
                 {
                     // Scans the number buttons from right to left. On finding the highlighted one,
-                    // it sets sum to 1, and the next button to its left is highlighted and shown,
-                    // which sets sum to 2.
-                    int sum = 0;
+                    // it sets check to 1, and the next button to its left is highlighted and
+                    // shown, which sets check to 2.
+                    int check = 0;
                     for (int i = PageList.Count() - 3; i >= 3; i--)
                     {
                         if (PageList[i].BackColor == "#26c265")
                         {
                             PageList[i].BackColor = "Transparent";
-                            sum = 1;
+                            check = 1;
                         }
                         else
                         {
 
-                            if (sum != 1)
+                            if (check != 1)
                             {
                                 PageList[i].BackColor = "Transparent";
                             }
                             else
                             {
-                                sum = 2;
+                                check = 2;
                                 PageList[i].BackColor = "#26c265";
                                 stores = AllExtractinfo[int.Parse(PageList[i].IDX) - 1];
                             }
@@ -1547,7 +1547,7 @@ namespace Naver_AD_Click.ViewModel
 
                     // If no button to the left was highlighted, the first button, page 1, is
                     // highlighted and shown.
-                    if (sum != 2)
+                    if (check != 2)
                     {
                         PageList[2].BackColor = "#26c265";
                         stores = AllExtractinfo[0];
@@ -1566,17 +1566,17 @@ namespace Naver_AD_Click.ViewModel
 
                     PageList.RemoveAt(PageList.Count - 3);
 
-                    Page Nextt = new Page();
+                    Page page = new Page();
 
-                    Nextt.IDX = (int.Parse(PageList[2].IDX) - 1).ToString();
-                    Nextt.BackColor = "#26c265";
+                    page.IDX = (int.Parse(PageList[2].IDX) - 1).ToString();
+                    page.BackColor = "#26c265";
 
-                    PageList.Insert(2, Nextt);
+                    PageList.Insert(2, page);
 
-                    stores = AllExtractinfo[int.Parse(Nextt.IDX) - 1];
+                    stores = AllExtractinfo[int.Parse(page.IDX) - 1];
                 }
             }
-            else if (t.IDX == "▶")
+            else if (clickedPage.IDX == "▶")
             {
                 // ▶ mirrors ◀: the last page is already shown; the window already ends at
                 // LastPage, so only the highlight moves right; or the window slides right by one.
@@ -1586,7 +1586,7 @@ namespace Naver_AD_Click.ViewModel
                 }
                 else if (int.Parse(PageList[PageList.Count() - 3].IDX) >= LastPage && PageList[PageList.Count() - 3].BackColor != "#26c265")
                 {
-                    int sum = 0;
+                    int check = 0;
                     // Scans from the first number button to the second-to-last. The button just
                     // after the highlighted one becomes highlighted and is shown.
                     for (int i = 2; i <= PageList.Count() - 4; i++)
@@ -1594,17 +1594,17 @@ namespace Naver_AD_Click.ViewModel
                         if (PageList[i].BackColor == "#26c265")
                         {
                             PageList[i].BackColor = "Transparent";
-                            sum = 1;
+                            check = 1;
                         }
                         else
                         {
-                            if (sum != 1)
+                            if (check != 1)
                             {
                                 PageList[i].BackColor = "Transparent";
                             }
                             else
                             {
-                                sum = 2;
+                                check = 2;
                                 PageList[i].BackColor = "#26c265";
                                 stores = AllExtractinfo[int.Parse(PageList[i].IDX) - 1];
                             }
@@ -1615,7 +1615,7 @@ namespace Naver_AD_Click.ViewModel
 
                     // If nothing after the old highlight was found, the last number button is
                     // highlighted and its page is shown.
-                    if (sum != 2)
+                    if (check != 2)
                     {
                         PageList[PageList.Count() - 3].BackColor = "#26c265";
                         stores = AllExtractinfo[int.Parse(PageList[PageList.Count - 3].IDX) - 1];
@@ -1631,13 +1631,13 @@ namespace Naver_AD_Click.ViewModel
                     // with 7 shown.
                     PageList.RemoveAt(2);
 
-                    Page Nextt = new Page();
-                    Nextt.IDX = (int.Parse(PageList[PageList.Count - 3].IDX) + 1).ToString();
-                    Nextt.BackColor = "#26c265";
+                    Page page = new Page();
+                    page.IDX = (int.Parse(PageList[PageList.Count - 3].IDX) + 1).ToString();
+                    page.BackColor = "#26c265";
 
-                    PageList.Insert(PageList.Count - 2, Nextt);
+                    PageList.Insert(PageList.Count - 2, page);
 
-                    stores = AllExtractinfo[int.Parse(Nextt.IDX) - 1];
+                    stores = AllExtractinfo[int.Parse(page.IDX) - 1];
                 }
             }
             else
@@ -1648,9 +1648,9 @@ namespace Naver_AD_Click.ViewModel
                     PageList[i].BackColor = "Transparent";
 
 
-                t.BackColor = "#26c265";
+                clickedPage.BackColor = "#26c265";
 
-                stores = AllExtractinfo[int.Parse(t.IDX) - 1];
+                stores = AllExtractinfo[int.Parse(clickedPage.IDX) - 1];
             }
         }
 
@@ -1660,10 +1660,10 @@ namespace Naver_AD_Click.ViewModel
         /// </summary>
         public void BlinkStateColor()
         {
-            int sum = 0;
+            int i = 0;
             while (IsCurrentWorkerIdle() == false)
             {
-                if (sum % 2 == 0)
+                if (i % 2 == 0)
                 {
                     StateColor = "#26c265";
                 }
@@ -1674,7 +1674,7 @@ namespace Naver_AD_Click.ViewModel
 
                 Thread.Sleep(800);
 
-                sum++;
+                i++;
             }
         }
     }
