@@ -127,7 +127,6 @@ namespace Naver_AD_Click.ViewModel
             EmailWidth = (baseWidth * 0.15).ToString();
             CategoryWidth = (baseWidth * 0.20).ToString();
             RegWidth = (baseWidth * 0.14).ToString();
-            RegWidth = (baseWidth * 0.14).ToString();
         }
         bool _Checked = false;
         public bool Checked { get { return _Checked; } set { _Checked = value; OnPropertyChanged("Checked"); } }
@@ -592,11 +591,11 @@ namespace Naver_AD_Click.ViewModel
             {
                 Module_Main.ShowMessageBox(null, "키워드를 추가한 후 추출을 시작해주세요.");
             }
-            else if (string.IsNullOrEmpty(DelayTime.ToString()))
+            else if (string.IsNullOrEmpty(DelayTime))
             {
                 Module_Main.ShowMessageBox("", "딜레이를 설정해주세요.");
             }
-            else if (!int.TryParse(DelayTime.ToString(), out int x))
+            else if (!int.TryParse(DelayTime, out _))
             {
                 Module_Main.ShowMessageBox("", "딜레이는 정수만 가능합니다.");
             }
@@ -856,7 +855,7 @@ namespace Naver_AD_Click.ViewModel
                                 AutoScrool = shopinginfo;
                                 TotalSearchCount = string.Format("{0:#,0}", int.Parse(SearchCount));
                             }
-                            catch (Exception e1)
+                            catch (Exception)
                             {
 
                             }
@@ -875,7 +874,7 @@ namespace Naver_AD_Click.ViewModel
                         }
                     }
                 }
-                catch (Exception e)
+                catch (Exception)
                 {
                     // A keyword whose request or response fails is not done: it goes back to
                     // 대기, as SearchStop leaves it.
@@ -947,7 +946,6 @@ namespace Naver_AD_Click.ViewModel
 
                 try
                 {
-                    int i = 0;
 
                     SeriesCollection series = new SeriesCollection();
                     List<Shopinginfo> TempSerchResult = new List<Shopinginfo>();
@@ -1002,7 +1000,6 @@ namespace Naver_AD_Click.ViewModel
 
                 try
                 {
-                    int i = 0;
 
                     SeriesCollection series = new SeriesCollection();
                     List<Shopinginfo> TempSerchResult = new List<Shopinginfo>();
@@ -1089,7 +1086,6 @@ namespace Naver_AD_Click.ViewModel
         /// </summary>
         public void SearchKeyword(string indexKey = "")
         {
-            string ColumnNames = "";
             string insertSearch = "";
 
             // Empty input and input of only whitespace are rejected with a message.
@@ -1350,7 +1346,6 @@ namespace Naver_AD_Click.ViewModel
                     for (int i = 0; i < PageList.Count(); i++)
                         PageList[i].BackColor = "Transparent";
 
-                    Page p1 = new Page();
 
                     
                     PageList.Clear();
@@ -1436,7 +1431,6 @@ namespace Naver_AD_Click.ViewModel
                     for (int i = 0; i < PageList.Count(); i++)
                         PageList[i].BackColor = "Transparent";
 
-                    Page p1 = new Page();
 
                     PageList.Clear();
 
@@ -1543,7 +1537,6 @@ namespace Naver_AD_Click.ViewModel
                         }
                     }
 
-                    Page p1 = new Page();
 
                     // If no button to the left was highlighted, the first button, page 1, is
                     // highlighted and shown.
@@ -1611,7 +1604,6 @@ namespace Naver_AD_Click.ViewModel
                         }
                     }
 
-                    Page p1 = new Page();
 
                     // If nothing after the old highlight was found, the last number button is
                     // highlighted and its page is shown.
