@@ -369,7 +369,6 @@ namespace Naver_AD_Click.ViewModel
                 // 10th, To is 14:00 on the 8th. The 8th parses as midnight and passes, while the
                 // 9th is rejected.
                 DateTime To = DateTime.Now.AddDays(-2);
-                bool start = true;
 
                 if (DateType == "1")
                 {
