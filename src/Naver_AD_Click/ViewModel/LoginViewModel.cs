@@ -153,8 +153,8 @@ namespace Naver_AD_Click.ViewModel
 
             Module_Main.EnvironmentInfo.AutoLogin = IsAutoLogin;
 
-            bool RepData = ApiHelper.UserLogin(ID, PW);
-            if (RepData)
+            bool loggedIn = ApiHelper.UserLogin(ID, PW);
+            if (loggedIn)
             {
                 var myInfo = ApiHelper.LoginCHK(ID, PW);
                 if (myInfo != null)
